@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class AdsControl_party : MonoBehaviour {
+    private static AdsControl_party _instance;
+
+    protected AdsControl_party() { }
+
+
+    public static AdsControl_party Instance {
+        get {
+            return _instance;
+
+        }
+
+    }
+
+    void Awake()
+    {
+        if (FindObjectsOfType(typeof(AdsControl)).Length > 1)
+        {
+            Destroy(this.gameObject);
+        }
+        else
+        {
+            _instance = this;
+            // Keeps this object across scene loads, so Instance stays set.
+            DontDestroyOnLoad(this.gameObject);
+        }
+
+    }
+
+    public void showAds()
+    {
+        // Requires a camera tagged MainCamera that carries a Service_party component.
+        Camera.main.GetComponent<Service_party>().CallShowAds();
+    }
+
+    public void ShowBanner()
+    {
+
+    }
+
+    public void HideBanner()
+    {
+
+    }
+
+
+}

@@ -16,7 +16,7 @@ public class AdsControl_party : MonoBehaviour {
 
     void Awake()
     {
-        if (FindObjectsOfType(typeof(AdsControl)).Length > 1)
+        if (FindObjectsOfType(typeof(AdsControl_party)).Length > 1)
         {
             Destroy(this.gameObject);
         }
@@ -31,8 +31,8 @@ public class AdsControl_party : MonoBehaviour {
 
     public void showAds()
     {
-        // Requires a camera tagged MainCamera that carries a Service_party component.
-        Camera.main.GetComponent<Service_party>().CallShowAds();
+        // Requires a camera tagged MainCamera that carries a Service component.
+        Camera.main.GetComponent<Service>().CallShowAds();
     }
 
     public void ShowBanner()

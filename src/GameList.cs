@@ -304,6 +304,7 @@ public class GameList : MonoBehaviour {
         entry.callback.AddListener ((data) => { OnClickStart (index); });
 
         PanClone.transform.Find ("BtnStart").GetComponent<UnityEngine.EventSystems.EventTrigger> ().triggers.Add (entry);
+        PanClone.transform.Find ("PictureFrame").GetComponent<UnityEngine.EventSystems.EventTrigger> ().triggers.Add (entry);
 
         Texture2D image = Resources.Load<Texture2D> (GameInformation.instance.Game_All_Puzzle_Image [ThemeNumber] [index]);
         int split_x = GameInformation.instance.Game_Puzzle_X_Y_Total [ThemeNumber] [index, 0];

@@ -108,7 +108,7 @@ public class Global : MonoBehaviour
 
 	public void TurnMoreGame()
 	{
-		DestroyImmediate (AdsControl.Instance.gameObject);
+		DestroyImmediate (AdsControl_party.Instance.gameObject);
 		DestroyImmediate (GameInformation.instance.gameObject);
 		// Destroying the persistent objects immediately, before the load, lets the Intro scene's
 		// own copies pass their singleton checks instead of being discarded as duplicates.
@@ -440,7 +440,7 @@ public class Global : MonoBehaviour
 		Entity.IsMoreGetKeyPop = false;
 		EffectSound.instance.SystemSound (0);
 
-		UI_Pop_GetKey.SetActive(true);
+		UI_Pop_GetKey.GetComponent<CanvasGroup>().DOFade (0f, 0.3f).OnComplete(Complete_ClosePopGetKey);
 	}
 	void Complete_ClosePopGetKey()
 	{

@@ -57,7 +57,7 @@ public static class Scenes
 
         GameObject canvas = Make("Canvas", null);
         Make("Intro", canvas, typeof(CanvasGroup), typeof(Intro));
-        GameObject moreGame = Make("moreGame", Make("MoreBtn", canvas));
+        GameObject moreGame = Hidden(Make("moreGame", Make("MoreBtn", canvas)));
         Make("GameRoom", canvas);
         GameObject themePage = Hidden(Make("ThemePage", canvas, typeof(CanvasGroup)));
 

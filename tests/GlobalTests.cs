@@ -46,7 +46,8 @@ public class GlobalTests : World
     [Theory]
     [InlineData(9, 0)]
     [InlineData(25, 2)]
-    [InlineData(699, 8)]
+    [InlineData(399, 7)]
+    [InlineData(400, 8)]
     [InlineData(700, 9)]
     public void StarAchievementsUnlockEveryThresholdReached(int total, int unlocked)
     {
@@ -104,9 +105,9 @@ public class GlobalTests : World
 
         Run("call Global OnClick_ClosePopSetting");
         Assert.False(Entity.IsSettingPop);
-        Run("wait 0.3");
+        Run("wait 0.6");
         Assert.True(Global.instance.UI_Pop_Setting.activeSelf);
-        Run("wait 0.45");
+        Run("wait 0.15");
         Assert.False(Global.instance.UI_Pop_Setting.activeSelf);
     }
 

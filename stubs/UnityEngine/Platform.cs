@@ -19,7 +19,7 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return Engine.released.Contains(key); }
     }
 
-    public enum SystemLanguage { Chinese, English, Korean }
+    public enum SystemLanguage { English, Korean }
 
     public static class Application
     {

@@ -32,7 +32,7 @@ public class GameInformation : MonoBehaviour
 		new string[] { "初级 ", "中级 ", "高级 " },
 		new string[] { "初级 ", "中级 ", "高级 " }
 	};
-	// [i, 0] columns and [i, 1] rows; rows never outnumber columns, so they fit a square picture.
+	// [i, 0] columns and [i, 1] rows.
 	public int[][,] Game_Puzzle_X_Y_Total = {
 		new int[,] { { 3, 3 }, { 4, 3 }, { 4, 4 } },
 		new int[,] { { 3, 3 }, { 4, 3 }, { 4, 4 } },

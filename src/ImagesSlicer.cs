@@ -10,10 +10,12 @@ public static class ImagesSlicer
     int smaller_image_dimension = Mathf.Min(image.width,
                                             image.height);
 
-    // Square tiles use the smaller side over the x count: a 300x200 image with 4 per line gives
-    // 50-pixel tiles.
-    int width_individual_block = smaller_image_dimension
-                                  / blocksPerLine_x;
+    // Square tiles use the smaller side over the x count, or the height over the y count where
+    // that is less: a 300x200 image with 4 per line gives 50-pixel tiles, and a 300x300 image
+    // 3 across and 4 down gives 75-pixel tiles.
+    int width_individual_block = Mathf.Min(smaller_image_dimension
+                                            / blocksPerLine_x,
+                                           image.height / blocksPerLine_y);
                                     
     Texture2D[ , ] blocks = new Texture2D[blocksPerLine_x,
                                           blocksPerLine_y];

@@ -92,5 +92,10 @@ public class SceneTests : World
         Assert.Equal(new Color(0, 199, 0), slices[0, 0].GetPixels(0, 49, 1, 1)[0]);
         Assert.Equal(new Color(199, 0, 0), slices[3, 3].GetPixels(49, 0, 1, 1)[0]);
         Assert.Equal(new Color(60, 140, 0), slices[1, 1].GetPixels(10, 40, 1, 1)[0]);
+
+        Texture2D square = new Texture2D(300, 300);
+        slices = ImagesSlicer.GetSlices(square, 3, 4);
+        Assert.Equal(75, slices[2, 3].width);
+        Assert.Equal(75, slices[2, 3].height);
     }
 }

@@ -202,7 +202,7 @@ public class GameList : MonoBehaviour {
                     float slideSize_width = puzzleBox_Width / split_x;
                     float slideSize_height = slideSize_width;
 
-                    Rect slide_rect = new Rect (0, 0, (float)slices [col, row].width, (float)slices [col, row].height);
+                    Rect slide_rect = new Rect (0, 0, slices [col, row].width, slices [col, row].height);
                     GameObject PuzzelClone = Instantiate (PuzzleSlide);
                     // The sprite pivot is its top-right corner.
                     PuzzelClone.GetComponent<Image> ().sprite = Sprite.Create (slices [col, row], slide_rect, new Vector2 (1, 1));
@@ -319,7 +319,7 @@ public class GameList : MonoBehaviour {
                 float slideSize_width = puzzleBox_Width / split_x;
                 float slideSize_height = slideSize_width;
 
-                Rect slide_rect = new Rect (0, 0, (float)slices [col, row].width, (float)slices [col, row].height);
+                Rect slide_rect = new Rect (0, 0, slices [col, row].width, slices [col, row].height);
                 GameObject PuzzelClone = Instantiate (PuzzleSlide);
                 PuzzelClone.GetComponent<Image> ().sprite = Sprite.Create (slices [col, row], slide_rect, new Vector2 (1, 1));
                 PuzzelClone.GetComponent<RectTransform> ().sizeDelta = new Vector2 (slideSize_width, slideSize_height);

@@ -48,7 +48,7 @@ public class Playing : MonoBehaviour {
             for (int col = 0; col < blocksPerLine_x; col++) {
                 float slideSize = puzzleBox_Width / blocksPerLine_x;
 
-                Rect slide_rect = new Rect (0, 0, (float)slices [col, row].width, (float)slices [col, row].height);
+                Rect slide_rect = new Rect (0, 0, slices [col, row].width, slices [col, row].height);
                 GameObject PuzzelClone = Instantiate (PuzzleSlide);
                 PuzzelClone.GetComponent<Image> ().sprite = Sprite.Create (slices [col, row], slide_rect, new Vector2 (1, 1));
                 PuzzelClone.GetComponent<RectTransform> ().sizeDelta = new Vector2 (slideSize, slideSize);

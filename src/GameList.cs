@@ -513,7 +513,7 @@ public class GameList : MonoBehaviour {
 
         _PlayObj.SetActive (true);
         _PlayObj.GetComponent<CanvasGroup> ().DOFade (1f, .5f);
-        _PlayObj.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
+        _PlayObj.transform.DOScale (Vector3.one, 0.5f);
 
         /* StartAction */
         yield return new WaitForSeconds (.5f);
@@ -552,7 +552,7 @@ public class GameList : MonoBehaviour {
 
 
         PrevPage.GetComponent<CanvasGroup> ().DOFade (1f, .5f);
-        PrevPage.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f);
+        PrevPage.transform.DOScale (Vector3.one, 0.5f);
 
         yield return new WaitForSeconds (.5f);
         scene_change_flag = false;

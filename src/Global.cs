@@ -405,7 +405,7 @@ public class Global : MonoBehaviour
 		UI_Pop_Setting.transform.Find ("BG").GetComponent<Image> ().DOColor (new Color (0f, 0f, 0f, 0.7f), 0.3f);
 		// Inbox is expected to start at scale 0, which is where closing leaves it; OutBack
 		// overshoots briefly before settling at 1.
-		UI_Pop_Setting.transform.Find ("Inbox").transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f).SetEase (Ease.OutBack);
+		UI_Pop_Setting.transform.Find ("Inbox").transform.DOScale (Vector3.one, 0.5f).SetEase (Ease.OutBack);
 	}
 	public void OnClick_ClosePopSetting()
 	{
@@ -417,7 +417,7 @@ public class Global : MonoBehaviour
 		// The background fade waits 0.2 s and runs 0.5 s, so the popup is deactivated at 0.7 s,
 		// after the 0.3 s Inbox shrink has finished.
 		UI_Pop_Setting.transform.Find ("BG").GetComponent<Image> ().DOColor (new Color (0f, 0f, 0f, 0f), 0.5f).SetDelay(0.2f).OnComplete(Complete_ClosePopSetting);
-		UI_Pop_Setting.transform.Find ("Inbox").transform.DOScale (new Vector3 (0f, 0f, 0f), 0.3f).SetEase (Ease.InBack);
+		UI_Pop_Setting.transform.Find ("Inbox").transform.DOScale (Vector3.zero, 0.3f).SetEase (Ease.InBack);
 	}
 	void Complete_ClosePopSetting()
 	{
